@@ -20,7 +20,8 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
     private static extern void closeWindow();
     [System.Runtime.InteropServices.DllImport("__Internal")]
     private static extern string getUUid();
-    private static readonly string serverUrl = "https://school.example";
+    private static readonly string serverUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://school.example";
+    private static readonly string tempServerUrl = Environment.GetEnvironmentVariable("GAME_TEMP_SERVER_URL") ?? "http://203.0.113.10:8051";
     private static readonly AcceptAllCertificates certificates = new AcceptAllCertificates();
     private static string gameUrl = serverUrl + "/api/";
     public static string uuid = "";
@@ -112,7 +113,7 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
         {
             data = new WWWForm();
         }
-        using (var req = UnityWebRequest.Post("http://203.0.113.10:8051/api/" + path, data))
+        using (var req = UnityWebRequest.Post(tempServerUrl + "/api/" + path, data))
         {
             yield return req.SendWebRequest();
             if (req.result == UnityWebRequest.Result.ConnectionError ||
