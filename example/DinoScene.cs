@@ -28,10 +28,7 @@ public class DinoScene
         var sound = Scene.Add<JSoundManager>(Root, "Sound");
         sound.EffectSource = sound.gameObject.AddComponent<AudioSource>();
         sound.EffectClips = new[] { "Drop", "Special4", "Special5", "Menu3C" }.Select(n => new AudioClip { name = n }).ToArray();
-        var popup = Scene.Add<PopupManager>(Root, "PopupManager");
-        popup.Popup = Scene.Add(popup.gameObject, "Popup", false);
-        popup.Message = Scene.Text(popup.Popup, "Message");
-        popup.OkButton = Scene.Add<Button>(popup.Popup, "OK");
+        Popup(Root);
 
         var lobby = Scene.Add<DdScene_Lobby>(Root, "Lobby");
         lobby.PopupStageSelect = Scene.Add(lobby.gameObject, "StageSelect", false);
@@ -162,8 +159,9 @@ public class DinoScene
         PageObject(Page1, "NetBottom", "Item11");
         PageObject(Page1, "Dragonfly1", "Item01");
         PageObject(Page1, "Dragonfly2", "Item02");
-        PageObject(Page1, "ToadLeft", "Item03");
-        PageObject(Page1, "ToadRight", "Item04");
+        // The toads stay locked: touched with a dragonfly, both go and the blocks appear.
+        PageObject(Page1, "ToadLeft", "Item03").State.Locked = true;
+        PageObject(Page1, "ToadRight", "Item04").State.Locked = true;
         PageObject(Page1, "Piece1", "Item15");
         PageObject(Page1, "Piece2", "Item16");
         PageObject(Page1, "Piece3", "Item18");
@@ -177,6 +175,16 @@ public class DinoScene
         chest.State.Locked = true;
         chest.Setting.QuizID = "Quiz01";
         chest.Setting.RewardExplanation = "상자에서 열쇠를 찾았어요!";
+    }
+
+    /// <summary>The PopupManager with its popup, message and OK button.</summary>
+    public static PopupManager Popup(GameObject parent)
+    {
+        var popup = Scene.Add<PopupManager>(parent, "PopupManager");
+        popup.Popup = Scene.Add(popup.gameObject, "Popup", false);
+        popup.Message = Scene.Text(popup.Popup, "Message");
+        popup.OkButton = Scene.Add<Button>(popup.Popup, "OK");
+        return popup;
     }
 
     private static FieldInfo[] MarkerFields => typeof(DdDungeonPageObject.NSetting).GetFields()

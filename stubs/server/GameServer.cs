@@ -64,12 +64,12 @@ public class GameServer
     private void Answer(HttpListenerContext context)
     {
         string path = context.Request.Url.AbsolutePath;
-        Hits.AddOrUpdate(path, 1, (_, n) => n + 1);
         string body = new StreamReader(context.Request.InputStream).ReadToEnd();
         Dictionary<string, string> form = body.Split('&', StringSplitOptions.RemoveEmptyEntries)
             .Select(pair => pair.Split('='))
             .ToDictionary(pair => WebUtility.UrlDecode(pair[0]), pair => WebUtility.UrlDecode(pair.Length > 1 ? pair[1] : ""));
         JsonObject reply = Reply(path, form);
+        Hits.AddOrUpdate(path, 1, (_, n) => n + 1);
         if (reply == null)
         {
             context.Response.StatusCode = 404;

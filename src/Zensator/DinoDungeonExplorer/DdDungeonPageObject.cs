@@ -1100,7 +1100,7 @@ namespace Zensator.DinoDungeonExplorer
                             if (succeed == false) return;
                             //--
                             Setting.MinigameType = eMinigameType.None;
-                            State.Locked = true;
+                            State.Locked = false;
                             UnlockItem();
                         });
                         // Every Button on this page is disabled as soon as the minigame starts,
@@ -1232,7 +1232,7 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
 
-                else if (item != null && item.ItemName.text != "Item74")
+                else if (item != null && item.ItemName.text == "Item74" && Setting.RewardItemID != "Item58")
                 {
                     DdScene_MainGame.instance.Setting.TI.SetActive(false);
                     DdScene_MainGame.instance.Setting.TI_text.text = "이건 아닌 것 같은데..";
