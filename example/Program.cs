@@ -65,10 +65,7 @@ public static class Program
                     Click(Find(command[1]));
                     break;
                 case "drag":
-                    GameObject from = Find(command[1]), to = Find(command[2]);
-                    ExecuteEvents.Execute(from, new PointerEventData(EventSystem.current), ExecuteEvents.beginDragHandler);
-                    ExecuteEvents.Execute(to, new PointerEventData(EventSystem.current), ExecuteEvents.dropHandler);
-                    ExecuteEvents.Execute(from, new PointerEventData(EventSystem.current), ExecuteEvents.endDragHandler);
+                    Drag(Find(command[1]), Find(command[2]));
                     break;
                 case "wait":
                     return Time.time + float.Parse(command[1]);
@@ -97,8 +94,16 @@ public static class Program
 
     private static GameObject Find(string path) => Scene.Find(path) ?? throw new ArgumentException("No object at " + path);
 
+    /// <summary>Begins a drag on the first object, drops it on the second and ends the drag.</summary>
+    public static void Drag(GameObject from, GameObject to)
+    {
+        ExecuteEvents.Execute(from, new PointerEventData(EventSystem.current), ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(to, new PointerEventData(EventSystem.current), ExecuteEvents.dropHandler);
+        ExecuteEvents.Execute(from, new PointerEventData(EventSystem.current), ExecuteEvents.endDragHandler);
+    }
+
     /// <summary>Clicks the object's Button, its Toggle, or its pointer-click handlers.</summary>
-    private static void Click(GameObject target)
+    public static void Click(GameObject target)
     {
         if (target.GetComponent<Button>() is Button button)
         {
