@@ -105,7 +105,9 @@ public static class Program
     /// <summary>Clicks the object's Button, its Toggle, or its pointer-click handlers.</summary>
     public static void Click(GameObject target)
     {
-        if (target.GetComponent<Button>() is Button button)
+        if (!target.activeInHierarchy)
+            Console.WriteLine(target.name + " is not shown");
+        else if (target.GetComponent<Button>() is Button button)
         {
             if (button.interactable)
                 button.onClick.Invoke();
