@@ -143,7 +143,7 @@ namespace UnityEngine
 
         public static float deltaTime => 1f / 64;
 
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public static class Application

@@ -35,8 +35,6 @@ namespace UnityEngine.Networking
 
         public Result result { get; private set; }
 
-        public long responseCode { get; private set; }
-
         /// <summary>Holds the reply's body, also on a protocol error.</summary>
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
@@ -50,9 +48,8 @@ namespace UnityEngine.Networking
             try
             {
                 using HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
-                responseCode = (long)response.StatusCode;
                 downloadHandler.text = await response.Content.ReadAsStringAsync();
-                result = responseCode >= 400 ? Result.ProtocolError : Result.Success;
+                result = (int)response.StatusCode >= 400 ? Result.ProtocolError : Result.Success;
             }
             catch (Exception)
             {

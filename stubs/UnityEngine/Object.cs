@@ -40,8 +40,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         public static implicit operator bool(Object obj) => obj != null;
-
-        public override string ToString() => name;
     }
 #pragma warning restore CS0660, CS0661
 
