@@ -16,21 +16,21 @@ using Zensator.DinoDungeonExplorer;
 /// </summary>
 public class DinoScene
 {
-    public readonly GameObject Root, MainGame, Markers, StageRoot, Page1, Hint;
+    public readonly GameObject MainGame, Markers, StageRoot, Page1, Hint;
     public readonly DdScene_MainGame Game;
     public readonly DdWindow_Combination Combination;
 
     /// <param name="android">The Android scene, which signs in on a LogInPanel first.</param>
     public DinoScene(bool android, string loginId = "", string password = "")
     {
-        Root = Scene.Root("Dino");
-        Scene.Add<NetworkManager>(Root, "NetworkManager");
-        var sound = Scene.Add<JSoundManager>(Root, "Sound");
+        GameObject root = Scene.Root("Dino");
+        Scene.Add<NetworkManager>(root, "NetworkManager");
+        var sound = Scene.Add<JSoundManager>(root, "Sound");
         sound.EffectSource = sound.gameObject.AddComponent<AudioSource>();
         sound.EffectClips = new[] { "Drop", "Special4", "Special5", "Menu3C" }.Select(n => new AudioClip { name = n }).ToArray();
-        Popup(Root);
+        Popup(root);
 
-        var lobby = Scene.Add<DdScene_Lobby>(Root, "Lobby");
+        var lobby = Scene.Add<DdScene_Lobby>(root, "Lobby");
         lobby.PopupStageSelect = Scene.Add(lobby.gameObject, "StageSelect", false);
         lobby.Button_Stage = new GameObject[6];
         lobby.Image_Clear = new GameObject[6];
@@ -63,8 +63,8 @@ public class DinoScene
             Scene.Button(panel.gameObject, "Guest", panel.OnClick_Guest);
         }
 
-        MainGame = Scene.Add(Root, "MainGame", false);
-        var root = MainGame.AddComponent<DdRoot>();
+        MainGame = Scene.Add(root, "MainGame", false);
+        var ddRoot = MainGame.AddComponent<DdRoot>();
         Game = MainGame.AddComponent<DdScene_MainGame>();
         DdScene_MainGame.NSetting s = Game.Setting;
         s.TI = Scene.Add(MainGame, "TI", false);
@@ -150,7 +150,7 @@ public class DinoScene
         var quiz = Scene.Add<DdWindow_Quiz>(s.QuizRoot, "Quiz", false);
         quiz.TestText = Scene.Text(quiz.gameObject, "Title");
         Scene.Button(quiz.gameObject, "Answer", quiz.OnClick_Answer);
-        root.ResourceSetting.QuizPrefabs = quiz.gameObject;
+        ddRoot.ResourceSetting.QuizPrefabs = quiz.gameObject;
         s.Window_Quiz = new[] { quiz };
 
         // Stage 1's first steps: the dragonfly net's parts, the dragonflies, the toads, the door
