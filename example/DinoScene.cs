@@ -202,6 +202,9 @@ public class DinoScene
         obj.gameObject.AddComponent<Animator>();
         obj.gameObject.AddComponent<TrueShadow>();
         obj.gameObject.AddComponent<Button>().onClick.AddListener(() => (onClick ?? (o => o.OnTouch_test()))(obj));
+        // As the engine loads a scene, each string field that the scene leaves unset is "".
+        foreach (FieldInfo field in typeof(DdDungeonPageObject.NSetting).GetFields().Where(f => f.FieldType == typeof(string)))
+            field.SetValue(obj.Setting, field.GetValue(obj.Setting) ?? "");
         obj.Setting.RewardItemID = rewardItemID;
         obj.Setting.StageRoot = StageRoot;
         obj.Setting.Hint = Hint;

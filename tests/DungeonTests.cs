@@ -76,6 +76,8 @@ public class DungeonTests : DungeonTest
     [Fact]
     public void OnTouchTestTakesStageOneFromTheNetToTheOpenDoor()
     {
+        Click("Dragonfly1");
+        Assert.False(Game.Setting.TI.activeSelf);
         Click("NetTop");
         Click("NetBottom");
         Assert.True(Holds("Item10") && Holds("Item11"));
