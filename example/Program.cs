@@ -44,9 +44,9 @@ public static class Program
             if (Time.time >= waitUntil)
             {
                 if (input.TryTake(out string line))
-                    waitUntil = Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries), particles, ref quit);
+                    waitUntil = Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries), particles);
                 else if (input.IsCompleted)
-                    break;
+                    Application.Quit();
             }
             EngineLoop.Frame();
             Thread.Sleep(TimeSpan.FromSeconds(Time.deltaTime));
@@ -54,7 +54,7 @@ public static class Program
     }
 
     /// <summary>Runs one command; returns the time until which the next one waits.</summary>
-    private static float Run(string[] command, JTouchParticle particles, ref bool quit)
+    private static float Run(string[] command, JTouchParticle particles)
     {
         Console.WriteLine("> " + string.Join(' ', command));
         try
@@ -76,7 +76,7 @@ public static class Program
                     particles.PlayTouchParticle(new Vector3(float.Parse(command[1]), float.Parse(command[2]), 0));
                     break;
                 case "quit":
-                    quit = true;
+                    Application.Quit();
                     break;
                 case null:
                     break;
