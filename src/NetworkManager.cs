@@ -73,13 +73,13 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
         }
     }
 
-    private static void StartGameConnect(string path, WWWForm data, Action<string> action, Action<string> errorAction, int errorCount)
+    private static void StartGameConnect(string path, WWWForm data, Action<string> action, Action<string> errorAction, int errorCount, string url = null)
     {
-        Instance.StartCoroutine(GameConnect(path, data, action, errorAction, errorCount));
+        Instance.StartCoroutine(GameConnect(path, data, action, errorAction, errorCount, url));
     }
-    private static IEnumerator GameConnect(string path, WWWForm data, Action<string> action, Action<string> errorAction, int errorCount)
+    private static IEnumerator GameConnect(string path, WWWForm data, Action<string> action, Action<string> errorAction, int errorCount, string url = null)
     {
-        using (var req = UnityWebRequest.Post(gameUrl + path, data))
+        using (var req = UnityWebRequest.Post((url ?? gameUrl) + path, data))
         {
             yield return req.SendWebRequest();
             if (req.result == UnityWebRequest.Result.ConnectionError ||
@@ -91,13 +91,13 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
                     if (errorAction != null)
                     {
                         JSONNode errorData = JSONNode.Parse(req.downloadHandler.text);
-                        errorAction((string)errorData["status"]);
+                        errorAction((string)errorData?["status"]);
                         yield break;
                     }
                 }
                 else
                 {
-                    StartGameConnect(path, data, action, errorAction, errorCount);
+                    StartGameConnect(path, data, action, errorAction, errorCount, url);
                 }
             }
             else
@@ -120,7 +120,7 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
                 req.result == UnityWebRequest.Result.ProtocolError ||
                 req.result == UnityWebRequest.Result.DataProcessingError)
             {
-                StartGameConnect(path, data, action, errorAction, 1);
+                StartGameConnect(path, data, action, errorAction, 1, tempServerUrl + "/api/");
             }
             else
             {
@@ -139,6 +139,10 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
                   req.result == UnityWebRequest.Result.DataProcessingError))
             {
                 action(req);
+            }
+            else if (errorAction != null)
+            {
+                errorAction((string)JSONNode.Parse(req.downloadHandler.text)?["status"]);
             }
         }
     }

@@ -64,7 +64,7 @@ public class StarDataManager : MonoBehaviour
             jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()] = new JSONArray();
             for (int i = 0; i < 5; i++)
             {
-                jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()].Add(new JSONNode());
+                jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()].Add(new JSONData(0));
                 jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()][i].AsInt = 0;
             }
         }
@@ -124,7 +124,7 @@ public class StarDataManager : MonoBehaviour
                 {
                     // The reply replaces jsonData, so later saves build on the loaded progress.
                     // Missing grades, stages or levels read as 0 through AsInt.
-                    jsonData = SimpleJSON.JSON.Parse((string)jsonNode["data"]["progDetailContent"]);
+                    jsonData = SimpleJSON.JSON.Parse((string)jsonNode["data"]["progDetailContent"]) ?? new SimpleJSON.JSONClass();
 
                     for (int grade = 0; grade < 6; grade++)
                     {

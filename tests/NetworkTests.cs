@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using Dream;
 using SimpleJSON;
@@ -123,7 +124,7 @@ public class NetworkTests : SceneTest
     }
 
     [Fact]
-    public void AFailingRequestIsRetriedAndPastSixtyTriesErrorActionGetsTheStatus()
+    public void AFailingRequestIsRetriedOnItsOwnServerAndPastSixtyTriesErrorActionGetsTheStatus()
     {
         ManagerScene();
         string status = null;
@@ -131,6 +132,26 @@ public class NetworkTests : SceneTest
         RunUntil(() => status != null);
         Assert.Equal("404", status);
         Assert.Equal(61, Hits("game/missing"));
+
+        // The main server unreachable: its connection errors have no body, and the temporary
+        // server's retries still go to the temporary server.
+        FieldInfo gameUrl = typeof(NetworkManager).GetField("gameUrl", BindingFlags.NonPublic | BindingFlags.Static);
+        object mainUrl = gameUrl.GetValue(null);
+        gameUrl.SetValue(null, "http://127.0.0.1:1/api/");
+        string tempStatus = null;
+        bool failed = false;
+        NetworkManager.Instance.StartCoroutine(NetworkManager.TempGameConnect("game/gone", null, _ => { }, s => tempStatus = s));
+        NetworkManager.Instance.StartCoroutine(NetworkManager.GameConnect("game/userInfo", null, _ => { }, _ => failed = true));
+        try
+        {
+            RunUntil(() => tempStatus != null && failed);
+        }
+        finally
+        {
+            gameUrl.SetValue(null, mainUrl);
+        }
+        Assert.Equal("404", tempStatus);
+        Assert.Equal(61, Hits("game/gone"));
     }
 
     [Fact]
@@ -156,6 +177,11 @@ public class NetworkTests : SceneTest
         new DinoScene(false);
         Scene.Activate();
         StarDataManager stars = StarDataManager.Instance;
+        RunUntil(() => NetworkManager.isLogin);
+        NetworkManager.uuid = "uuid-new";
+        stars.StarDatas[0, 0, 1] = 3;
+        stars.GetStarData();
+        RunUntil(() => stars.StarDatas[0, 0, 1] == 0);
         int saves = Hits("game/prog/detail/save");
         stars.CheckNewRecord(0, 0, 1, 2);
         RunUntil(() => Hits("game/prog/detail/save") == saves + 1);

@@ -199,6 +199,11 @@ namespace SimpleJSON
     }
 #pragma warning restore CS0660, CS0661
 
+    public class JSONData : JSONNode
+    {
+        public JSONData(int aData) => AsInt = aData;
+    }
+
     public class JSONClass : JSONNode
     {
         private readonly Dictionary<string, JSONNode> items = new Dictionary<string, JSONNode>();

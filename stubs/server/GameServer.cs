@@ -116,7 +116,7 @@ public class GameServer
                 starData[Field("uuid")] = Field("starData");
                 return new JsonObject { ["code"] = 1 };
             case "/api/game/get/prog/detail":
-                return new JsonObject { ["code"] = 1, ["data"] = new JsonObject { ["progDetailContent"] = starData.GetValueOrDefault(Field("uuid"), "{}") } };
+                return new JsonObject { ["code"] = 1, ["data"] = new JsonObject { ["progDetailContent"] = starData.GetValueOrDefault(Field("uuid"), "") } };
             default:
                 return null;
         }
