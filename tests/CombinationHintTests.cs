@@ -37,19 +37,21 @@ public class CombinationHintTests : DungeonTest
     }
 
     [Fact]
-    public void CheckFailsOnFewerOrMoreThanTwoItemsAndOnAPairThatDoesNotFit()
+    public void CheckFailsOnFewerOrMoreThanTwoItemsAndOnPartsThatDoNotFitTogether()
     {
         Open("Item10", "Item11", "Item43");
         string Check(params int[] ticked)
         {
             for (int i = 0; i < Slots.Length; i++)
                 Slots[i].GetComponent<Toggle>().isOn = System.Array.IndexOf(ticked, i) >= 0;
+            Dino.Combination.Fail.SetActive(false);
             Dino.Combination.OnClick_CombinationCheck();
             return Dino.Combination.Fail.activeSelf ? Dino.Combination.Fail_text.text : null;
         }
         Assert.Equal("선택한 아이템 갯수가 적습니다.", Check(0));
         Assert.Equal("선택한 아이템 갯수가 너무 많습니다.", Check(0, 1, 2));
         Assert.Equal("선택한 아이템이 올바르지 않습니다.", Check(0, 2));
+        Assert.Equal("선택한 아이템이 올바르지 않습니다.", Check(1, 2));
         Assert.True(Holds("Item10") && Holds("Item43"));
     }
 
@@ -97,5 +99,14 @@ public class CombinationHintTests : DungeonTest
         Game.Setting.Inventory.AddItem("Item28");
         Click("Hint");
         Assert.Equal("Sign_Active", Anim(sign));
+
+        foreach ((eCombinationState state, string item) in new[] { (BackStage1_2_2_RightStone, "Item47"), (Stage2_1_Fish, "Item74"), (Stage2_1_Tree, "Item76") })
+        {
+            State = state;
+            Game.Setting.Inventory.AddItem(item);
+            Click("Hint");
+            Assert.True(Slot(item).transform.Find("Target").gameObject.activeSelf);
+            Assert.Equal("Cursor_Active", Anim(Slot(item).transform.Find("Target")));
+        }
     }
 }

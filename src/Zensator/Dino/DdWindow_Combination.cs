@@ -150,9 +150,9 @@ namespace Zensator.Dino
                 {
                     if (ItemSlot[i].GetComponent<Toggle>().isOn)
                     {
-                        // Succeeds when one ticked label is in this first list and another is in
-                        // the second list. Which two parts belong together is not checked here.
-                        // The stage checked in OnClick_MixSuccess decides which items are swapped.
+                        // Succeeds when one ticked label is in this first list and another is its
+                        // part in the second list. The stage checked in OnClick_MixSuccess decides
+                        // which items are swapped.
                         if(ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "잠자리채(위)" || 
                             ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "왕관" || 
                             ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "낚싯대" || 
@@ -163,11 +163,11 @@ namespace Zensator.Dino
                             {
                                 if (ItemSlot[a].GetComponent<Toggle>().isOn)
                                 {
-                                    if (ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "잠자리채(아래)" ||
-                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "진주" ||
-                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "미끼" ||
-                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "손잡이" ||
-                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "도끼-손잡이")
+                                    if (ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "잠자리채(아래)" && ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "잠자리채(위)" ||
+                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "진주" && ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "왕관" ||
+                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "미끼" && ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "낚싯대" ||
+                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "손잡이" && ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "칼날" ||
+                                        ItemSlot[a].transform.Find("Label").GetComponent<Text>().text == "도끼-손잡이" && ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "도끼-날")
                                     {
                                         Debug.Log("조합성공");
                                         if(ItemSlot[i].transform.Find("Label").GetComponent<Text>().text == "잠자리채(위)" ||

@@ -194,6 +194,7 @@ namespace Zensator.Dino
                         Particle_3stone.transform.GetChild(1).gameObject.SetActive(false);
                         Particle_3stone.transform.GetChild(2).gameObject.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].GetComponent<TrueShadow>().enabled = true;
+                        inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").gameObject.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").GetComponent<Animator>().Play("Cursor_Active");
                         break;
                     }
@@ -208,6 +209,7 @@ namespace Zensator.Dino
                     {
                         Particle_Fish.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].GetComponent<TrueShadow>().enabled = true;
+                        inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").gameObject.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").GetComponent<Animator>().Play("Cursor_Active");
                         // Returns rather than breaks. Both end the click, because nothing follows
                         // the branch chain.
@@ -223,6 +225,7 @@ namespace Zensator.Dino
                     {
                         Particle_Tree.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].GetComponent<TrueShadow>().enabled = true;
+                        inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").gameObject.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").GetComponent<Animator>().Play("Cursor_Active");
                         return;
                     }
