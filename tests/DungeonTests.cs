@@ -102,6 +102,12 @@ public class DungeonTests : DungeonTest
         Assert.True(Marker("Block_left").activeSelf && Marker("Smoke_turtle_left").activeSelf);
         Assert.False(Holds("Item01"));
         Assert.Equal(Toad_Unlock, State);
+        State = Toad_Lock;
+        Hold("Item02");
+        Obj("Item04", "UnlockedToad").OnTouch_test();
+        Assert.True(Holds("Item04"));
+        Assert.True(Marker("Block_right").activeSelf && Marker("Smoke_turtle_right").activeSelf);
+        Assert.Equal(Toad_Unlock, State);
 
         Click("Piece1");
         Click("Piece3");

@@ -360,7 +360,9 @@ namespace Zensator.DinoDungeonExplorer
                     if (Setting.RewardItemID == "Item03" || Setting.RewardItemID == "Item04")
                     {
                         // Like the Item01/Item02 pair above, taking one of Item03/Item04 hides
-                        // every object still holding either ID.
+                        // every object still holding either ID. The reward is read first, because
+                        // UnlockItem clears it.
+                        string reward = Setting.RewardItemID;
                         UnlockItem();
                         DdDungeonPageObject[] objects = Setting.DungeonPage.GetComponent<DdDungeonPage>()._pageObjects;
                         for (int i = 0; i < objects.Length; i++)
@@ -371,12 +373,12 @@ namespace Zensator.DinoDungeonExplorer
                                 objects[i].gameObject.SetActive(false);
                             }
                         }
-                        if (Setting.RewardItemID == "Item03")
+                        if (reward == "Item03")
                         {
                             Setting.Smoke_turtle_left.SetActive(true);
                             Setting.Block_left.SetActive(true);
                         }
-                        else if (Setting.RewardItemID == "Item04")
+                        else if (reward == "Item04")
                         {
                             Setting.Smoke_turtle_right.SetActive(true);
                             Setting.Block_right.SetActive(true);
