@@ -19,12 +19,12 @@ namespace WoodenGUI
         {
             float elapsedTime = 0;
 
-            // Steps once per frame. The last frame can overshoot, e.g. 3.02s shows 100.7%.
+            // Steps once per frame. The last frame can overshoot 3s; it shows 100%.
             while (elapsedTime < 3f)
             {
                 elapsedTime += Time.deltaTime;
 
-                float loadingPercent = elapsedTime / 3f * 100;
+                float loadingPercent = System.Math.Min(elapsedTime / 3f * 100, 100f);
                 // Shows one decimal place, so 1.5s shows 50.0%.
                 PercentageText.text = string.Format("{0:F1}%", loadingPercent);
 
