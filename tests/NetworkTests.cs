@@ -178,6 +178,7 @@ public class NetworkTests : SceneTest
         Scene.Activate();
         StarDataManager stars = StarDataManager.Instance;
         RunUntil(() => NetworkManager.isLogin);
+        // A player with no progress saved yet starts from zero.
         NetworkManager.uuid = "uuid-new";
         stars.StarDatas[0, 0, 1] = 3;
         stars.GetStarData();
