@@ -10,13 +10,13 @@ public class SingletonDonDestoryMono<T> : BaseMonoBehaviour where T : MonoBehavi
 
     public static T Instance {
         get {
-            if (SingletonDonDestoryMono<T>.instance == null) {
-                lock (SingletonDonDestoryMono<T>.sync) {
-                    SingletonDonDestoryMono<T>.instance = new GameObject(typeof(T).Name, typeof(T)).GetComponent<T>();
-                    DontDestroyOnLoad(SingletonDonDestoryMono<T>.instance.gameObject);
+            if (instance == null) {
+                lock (sync) {
+                    instance = new GameObject(typeof(T).Name, typeof(T)).GetComponent<T>();
+                    DontDestroyOnLoad(instance.gameObject);
                 }
             }
-            return SingletonDonDestoryMono<T>.instance;
+            return instance;
         }
     }
 
