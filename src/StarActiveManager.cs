@@ -10,7 +10,7 @@ public class StarActiveManager : MonoBehaviour
     {
         // Shows the five levels of grade 0, stage 0 only; LevelStars and starSprite must cover
         // every index used here.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < StarDataManager.MAX_LEVEL; i++)
         {
             LevelStars[i].sprite = starSprite[StarDataManager.Instance.StarDatas[0, 0, i]];
         }

@@ -12,7 +12,7 @@ public class StarDataManager : MonoBehaviour
     /// Best star count per grade, stage and level, all zero-based; sizes match MAX_GRADE, MAX_STAGE
     /// and MAX_LEVEL.
     /// </summary>
-    int[,,] starDatas = new int[6, 6, 5];
+    int[,,] starDatas = new int[MAX_GRADE, MAX_STAGE, MAX_LEVEL];
     /// <summary>
     /// Mirror of the progress sent to the server, keyed one-based, e.g. grade 0, stage 2 is stored
     /// under "grade1"/"stage3".
@@ -62,7 +62,7 @@ public class StarDataManager : MonoBehaviour
         if(jsonData["grade" + (grade+1).ToString()]["stage" + (stage+1).ToString()] == null)
         {
             jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()] = new JSONArray();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MAX_LEVEL; i++)
             {
                 jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()].Add(new JSONData(0));
                 jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()][i].AsInt = 0;
@@ -88,7 +88,7 @@ public class StarDataManager : MonoBehaviour
     {
         Debug.Log($"[송신할 데이터] {jsonData.ToString()}");
         WWWForm form = new WWWForm();
-        form.AddField("gameId", 11);
+        form.AddField("gameId", NetworkManager.gameId);
         // The whole jsonData tree is sent on every save, not only the changed level.
         form.AddField("starData", jsonData.ToString());
         form.AddField("uuid", NetworkManager.uuid);
@@ -114,7 +114,7 @@ public class StarDataManager : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         form.AddField("uuid", NetworkManager.uuid);
-        form.AddField("gameId", 11);
+        form.AddField("gameId", NetworkManager.gameId);
         yield return SingletonDonDestoryMono<NetworkManager>.Instance.StartCoroutine(NetworkManager.GameConnect(getPath, form, (data) => {
             try
             {
@@ -126,11 +126,11 @@ public class StarDataManager : MonoBehaviour
                     // Missing grades, stages or levels read as 0 through AsInt.
                     jsonData = SimpleJSON.JSON.Parse((string)jsonNode["data"]["progDetailContent"]) ?? new SimpleJSON.JSONClass();
 
-                    for (int grade = 0; grade < 6; grade++)
+                    for (int grade = 0; grade < MAX_GRADE; grade++)
                     {
-                        for (int stage = 0; stage < 6; stage++)
+                        for (int stage = 0; stage < MAX_STAGE; stage++)
                         {
-                            for (int level = 0; level < 5; level++)
+                            for (int level = 0; level < MAX_LEVEL; level++)
                             {
                                 StarDatas[grade, stage, level] = jsonData["grade" + (grade + 1).ToString()]["stage" + (stage + 1).ToString()][level].AsInt;
                             }
