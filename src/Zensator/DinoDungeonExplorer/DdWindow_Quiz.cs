@@ -55,12 +55,11 @@ namespace Zensator.DinoDungeonExplorer
         /// Keeps the caller's data and result callback for OnClick_Answer, and labels the window
         /// with the quiz ID.
         /// </summary>
-        public void StartQuiz(DdNetData_Quiz quizID, System.Action<bool> fun_res)
+        public void StartQuiz(DdNetData_Quiz netData, System.Action<bool> fun_res)
         {
             _onEventResult = fun_res;
-            _netdata = quizID;
-            GameObject _prefab = DdRoot.Instance.ResourceSetting.QuizPrefabs;
-            TestText.text = string.Format($"퀴즈:{_netdata.QuizID}");
+            _netdata = netData;
+            TestText.text = $"퀴즈:{_netdata.QuizID}";
         }
 
         /// <summary>
@@ -69,8 +68,7 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_Answer()
         {
-            bool result = true;
-            _onEventResult?.Invoke(result);
+            _onEventResult?.Invoke(true);
             DdRoot.Instance.MainGame.CloseCurrentQuiz();
         }
         /// <summary>
@@ -120,7 +118,7 @@ namespace Zensator.DinoDungeonExplorer
             // and _random on every confirm. Those two values must not change between this check
             // and the result button, or the result handlers will judge against a different row
             // than the message the player saw.
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
             // Every value from 1 to 16 runs the same check. A value outside that range returns
             // without showing a result, and the keypad stays open.
             if (number == 1)
@@ -128,7 +126,7 @@ namespace Zensator.DinoDungeonExplorer
                 // The same comparison is repeated when the result window is closed. The text shown
                 // here and the branch taken there agree only while NumberText is untouched in
                 // between.
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -149,7 +147,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 2)
             {
-                if(int.Parse(NumberText.text) == index.Answer)
+                if(int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -168,7 +166,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 3)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -187,7 +185,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 4)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -206,7 +204,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 5)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -225,7 +223,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 6)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -244,7 +242,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 7)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -263,7 +261,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 8)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -282,7 +280,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 9)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -301,7 +299,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 10)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -320,7 +318,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 11)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -339,7 +337,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 12)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -358,7 +356,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 13)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -377,7 +375,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 14)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -396,7 +394,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 15)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -415,7 +413,7 @@ namespace Zensator.DinoDungeonExplorer
             }
             else if (number == 16)
             {
-                if (int.Parse(NumberText.text) == index.Answer)
+                if (int.Parse(NumberText.text) == quest.Answer)
                 {
                     Result_Text.text = "정답! 대단한걸요?";
                     JSoundManager.Instance.PlayEffectSync("Special5", 1f, 0);
@@ -442,8 +440,8 @@ namespace Zensator.DinoDungeonExplorer
         {
             // Fetches the same quest row as OnClick_OK, so the outcome matches the message the
             // player just read.
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 // Each result handler hides only its own slot in Window_Quiz (0 to 15) plus the
                 // shared QuizRoot. The slot number must match the window this component sits on.
@@ -468,7 +466,7 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if(int.Parse(NumberText.text) != index.Answer)
+            else if(int.Parse(NumberText.text) != quest.Answer)
             {
                 // Count is tested before it is incremented, so the answer appears on the third
                 // miss: 0 → no, 1 → no, 2 → shown. With a scene value of 2 it would show on the
@@ -477,7 +475,7 @@ namespace Zensator.DinoDungeonExplorer
                 {
                     text_Answer.gameObject.SetActive(true);
                     // Shows the correct value. Example: an answer of 12 reads "정답 : 12".
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 // The wrong path restores the question and keypad and hides the result panel, the
                 // reverse of OnClick_OK.
@@ -496,8 +494,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_2()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[1].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);                           
@@ -514,12 +512,12 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -533,8 +531,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_3()
         {            
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);            
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);            
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[2].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -549,12 +547,12 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -569,8 +567,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_3_Sign()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[3].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);                
@@ -581,12 +579,12 @@ namespace Zensator.DinoDungeonExplorer
                 UI_QuizReward.SetActive(true);                          
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -600,8 +598,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_3_MoonBox()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[4].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);                                
@@ -616,12 +614,12 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -636,8 +634,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_2_2_LeftStone()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[5].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -654,12 +652,12 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -673,8 +671,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_2_2_MiddleStone()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[6].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -689,12 +687,12 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -708,8 +706,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_1_2_2_RightStone()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[7].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -724,12 +722,12 @@ namespace Zensator.DinoDungeonExplorer
                     }
                 }
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -744,8 +742,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_2_1_Box()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[8].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);                
@@ -765,12 +763,12 @@ namespace Zensator.DinoDungeonExplorer
                 StageRoot.transform.GetChild(0).Find("Page1").Find("Object10_Box").gameObject.SetActive(false);
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -784,8 +782,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_2_1_Bird()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[9].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);                
@@ -804,12 +802,12 @@ namespace Zensator.DinoDungeonExplorer
                 StageRoot.transform.GetChild(0).Find("Page1").Find("Object6_Bird").gameObject.SetActive(false);
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -824,8 +822,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_5_Box1()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[10].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -843,12 +841,12 @@ namespace Zensator.DinoDungeonExplorer
                 StageRoot.transform.GetChild(0).Find("Page1").Find("Object7_Box1").gameObject.SetActive(false);
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -863,8 +861,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_5_Box2()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[11].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -882,12 +880,12 @@ namespace Zensator.DinoDungeonExplorer
                 StageRoot.transform.GetChild(0).Find("Page1").Find("Object8_Box2").gameObject.SetActive(false);
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -902,8 +900,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_5_Box3()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[12].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -922,12 +920,12 @@ namespace Zensator.DinoDungeonExplorer
                 StageRoot.transform.GetChild(0).Find("Page1").Find("Object9_Box3").gameObject.SetActive(false);
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -942,8 +940,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_6_Box1()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[13].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -961,12 +959,12 @@ namespace Zensator.DinoDungeonExplorer
                 StageRoot.transform.GetChild(0).Find("Page1").Find("Object5_Box1").gameObject.SetActive(false);
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -981,8 +979,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_6_Box2()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[14].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -1010,12 +1008,12 @@ namespace Zensator.DinoDungeonExplorer
                 DdScene_MainGame.instance._state = eCombinationState.Stage6_Sadari;
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
@@ -1030,8 +1028,8 @@ namespace Zensator.DinoDungeonExplorer
         /// </summary>
         public void OnClick_ResultOK_6_Box3()
         {
-            DdDataInfo_Quest index = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
-            if (int.Parse(NumberText.text) == index.Answer)
+            DdDataInfo_Quest quest = ExcelDataInfoManager.Instance.FindQusetTableData(ExcelDataInfoManager.Instance._grade, ExcelDataInfoManager.Instance._random);
+            if (int.Parse(NumberText.text) == quest.Answer)
             {
                 DdScene_MainGame.instance.Setting.Window_Quiz[15].gameObject.SetActive(false);
                 DdScene_MainGame.instance.Setting.QuizRoot.SetActive(false);
@@ -1054,12 +1052,12 @@ namespace Zensator.DinoDungeonExplorer
                 DdScene_MainGame.instance._state = eCombinationState.Stage6_Jewel;
                 return;
             }
-            else if (int.Parse(NumberText.text) != index.Answer)
+            else if (int.Parse(NumberText.text) != quest.Answer)
             {
                 if (Count > 1)
                 {
                     text_Answer.gameObject.SetActive(true);
-                    text_Answer.text = string.Format($"정답 : {index.Answer}");
+                    text_Answer.text = $"정답 : {quest.Answer}";
                 }
                 Quiz.SetActive(true);
                 Answer.SetActive(true);
