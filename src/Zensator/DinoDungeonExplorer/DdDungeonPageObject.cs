@@ -410,7 +410,6 @@ namespace Zensator.DinoDungeonExplorer
             {
 
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
-                DdInventorySlot item = DdInventorySlot.Selected;
                 if (Setting.RewardItemID != "Item15" && Setting.RewardItemID != "Item16" && Setting.RewardItemID != "Item18"
                     && Setting.Text_TI != "")
                 {
@@ -431,7 +430,6 @@ namespace Zensator.DinoDungeonExplorer
             else if (DdScene_MainGame.instance._state == eCombinationState.Door_Open)
             {
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
-                DdInventorySlot item = DdInventorySlot.Selected;
 
                 // The minigame starts only while the type is still Minigame2. Success sets it to
                 // None, so it cannot be started again after a win.
@@ -468,7 +466,6 @@ namespace Zensator.DinoDungeonExplorer
             else if (DdScene_MainGame.instance._state == eCombinationState.Door_QuizClear)
             {
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
-                DdInventorySlot item = DdInventorySlot.Selected;
 
                 if (Setting.RewardItemID == "Item19")
                 {
@@ -1920,8 +1917,6 @@ namespace Zensator.DinoDungeonExplorer
             // real newline here.
             DdScene_MainGame.instance.Setting.Window_Quiz[number - 1].Title.text = Data.Quest.Replace("\\n", "\n");
 
-            string Q_ImageName = Data.QuestFile;
-
             // The image is matched by sprite name among the lobby's quiz images. If none matches,
             // the window keeps its previous sprite.
             for (int i = 0; i < DdScene_Lobby.instance.Quiz_Image.Length; i++)
@@ -2092,7 +2087,6 @@ namespace Zensator.DinoDungeonExplorer
         {
             DdDungeonPageObject[] objects = Setting.DungeonPage.GetComponent<DdDungeonPage>()._pageObjects;
             DdScene_MainGame.instance.Setting.TI.SetActive(false);
-            DdInventorySlot item = DdInventorySlot.Selected;
             if (Setting.RewardItemID == "Item13")
             {
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
@@ -2131,7 +2125,6 @@ namespace Zensator.DinoDungeonExplorer
         {
             DdDungeonPageObject[] objects = Setting.DungeonPage.GetComponent<DdDungeonPage>()._pageObjects;
             DdScene_MainGame.instance.Setting.TI.SetActive(false);
-            DdInventorySlot item = DdInventorySlot.Selected;
             if (Setting.RewardItemID == "Item26" || Setting.RewardItemID == "Item27")
             {
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
@@ -2167,7 +2160,6 @@ namespace Zensator.DinoDungeonExplorer
         {
             DdDungeonPageObject[] objects = Setting.DungeonPage.GetComponent<DdDungeonPage>()._pageObjects;
             DdScene_MainGame.instance.Setting.TI.SetActive(false);
-            DdInventorySlot item = DdInventorySlot.Selected;
             if (Setting.RewardItemID == "Item64")
             {
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
@@ -2206,7 +2198,6 @@ namespace Zensator.DinoDungeonExplorer
         {
             DdDungeonPageObject[] objects = Setting.DungeonPage.GetComponent<DdDungeonPage>()._pageObjects;
             DdScene_MainGame.instance.Setting.TI.SetActive(false);
-            DdInventorySlot item = DdInventorySlot.Selected;
             if (Setting.RewardItemID == "Item67")
             {
                 DdScene_MainGame.instance.Setting.TI.SetActive(false);
@@ -2244,7 +2235,7 @@ namespace Zensator.DinoDungeonExplorer
         {
             DdDungeonPageObject[] objects = Setting.DungeonPage.GetComponent<DdDungeonPage>()._pageObjects;
             this.gameObject.SetActive(false);
-            if (this.gameObject.GetComponent<DdDungeonPageObject>().Setting.RewardItemID == "Item50")
+            if (Setting.RewardItemID == "Item50")
             {
                 for (int i = 0; i < objects.Length; i++)
                 {
@@ -2260,7 +2251,7 @@ namespace Zensator.DinoDungeonExplorer
                 }
 
             }
-            else if (this.gameObject.GetComponent<DdDungeonPageObject>().Setting.RewardItemID == "Item51")
+            else if (Setting.RewardItemID == "Item51")
             {
                 for (int i = 0; i < objects.Length; i++)
                 {
