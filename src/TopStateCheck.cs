@@ -79,14 +79,14 @@ public class TopStateCheck : MonoBehaviour
             }
 
             // This looks up Page1 under the first child of StageRoot and scans its page objects.
-            var i = transform.parent.GetComponent<Zensator.DinoDungeonExplorer.DdDungeonPageObject>().Setting.StageRoot.transform.GetChild(0).Find("Page1").GetComponent<Zensator.DinoDungeonExplorer.DdDungeonPage>()._pageObjects;
-            for (int p = 0; p < i.Length; p++)
+            var pageObjects = transform.parent.GetComponent<Zensator.DinoDungeonExplorer.DdDungeonPageObject>().Setting.StageRoot.transform.GetChild(0).Find("Page1").GetComponent<Zensator.DinoDungeonExplorer.DdDungeonPage>()._pageObjects;
+            for (int i = 0; i < pageObjects.Length; i++)
             {
                 // Only the first object with reward Item75 is shown. If none is found, the state
                 // is left unchanged.
-                if (i[p].GetComponent<Zensator.DinoDungeonExplorer.DdDungeonPageObject>().Setting.RewardItemID == "Item75")
+                if (pageObjects[i].GetComponent<Zensator.DinoDungeonExplorer.DdDungeonPageObject>().Setting.RewardItemID == "Item75")
                 {
-                    i[p].gameObject.SetActive(true);
+                    pageObjects[i].gameObject.SetActive(true);
                     Zensator.DinoDungeonExplorer.DdScene_MainGame.instance._state = Zensator.DinoDungeonExplorer.eCombinationState.Stage2_1_Knife;
                     break;
                 }
