@@ -62,7 +62,7 @@ namespace Zensator.Dino
                         Particle_turtle.SetActive(true);
                         inventory.GetComponent<DdInventory>()._slots[i].GetComponent<TrueShadow>().enabled = true;
                         inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").gameObject.SetActive(true);
-                        inventory.GetComponent<DdInventory>().GetComponent<DdInventory>()._slots[i].transform.Find("Target").GetComponent<Animator>().Play("Cursor_Active");
+                        inventory.GetComponent<DdInventory>()._slots[i].transform.Find("Target").GetComponent<Animator>().Play("Cursor_Active");
                         break;
                     }
                 }
