@@ -278,8 +278,8 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
                             login.gameObject.SetActive(false);
                             break;
                         case -1:
-                            string progress = (string)dataJson["error"];
-                            login.ErrorPopup(progress);
+                            string error = (string)dataJson["error"];
+                            login.ErrorPopup(error);
                             isLoginning = false;
                             break;
                         case -2:
